@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Calralio.FastTrees
+{
+    public class FastTreeTests
+    {
+        private static string TempFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        private static string[] SortedLabels(TreeNode node)
+        {
+            string[] labels = new string[node.Nodes.Count];
+            for (int i = 0; i < labels.Length; i++)
+            {
+                labels[i] = node.Nodes[i].Text;
+            }
+            Array.Sort(labels);
+            return labels;
+        }
+
+        [Fact]
+        public void FolderLoadsItsSubfoldersOnce()
+        {
+            string path = TempFolder();
+            Directory.CreateDirectory(Path.Combine(path, "a"));
+            Directory.CreateDirectory(Path.Combine(path, "b\\c"));
+            File.WriteAllText(Path.Combine(path, "f.txt"), "");
+            FastTreeNode root = new FastTree().Nodes.Add(new DirectoryFastTreeNodeData(path));
+            Assert.Equal(1, root.Nodes.Count);
+            root.Expand();
+            TreeNode first = root.Nodes[0];
+            root.Collapse();
+            root.Expand();
+            Assert.Same(first, root.Nodes[0]);
+            Assert.Equal(new string[] { "a", "b" }, SortedLabels(root));
+            foreach (TreeNode child in root.Nodes)
+            {
+                Assert.Equal(child.Text == "b" ? 1 : 0, child.Nodes.Count);
+            }
+            Directory.Delete(path, true);
+        }
+
+        [Fact]
+        public void FolderRulesAndErrors()
+        {
+            Assert.Throws<DirectoryNotFoundException>(delegate { new DirectoryFastTreeNodeData(Path.Combine(TempFolder(), "missing")); });
+            Assert.Equal("/", new FastTree().Nodes.Add(new DirectoryFastTreeNodeData("/")).Text);
+        }
+
+        [Fact]
+        public void RegistryKeyLoadsItsSubkeys()
+        {
+            string name = "software\\fasttreestest" + Guid.NewGuid().ToString("N");
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(name);
+            key.CreateSubKey("one");
+            key.CreateSubKey("two");
+            try
+            {
+                Assert.Equal("HKEY_CURRENT_USER", new FastTree().Nodes.Add(new RegistryFastTreeNodeData(Registry.CurrentUser)).Text);
+                FastTreeNode root = new FastTree().Nodes.Add(new RegistryFastTreeNodeData(key));
+                Assert.Equal(name.Substring(9), root.Text);
+                root.Expand();
+                Assert.Equal(new string[] { "one", "two" }, SortedLabels(root));
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(name);
+            }
+        }
+
+        [Fact]
+        public void LeafHasNoChildren()
+        {
+            FastTreeNode root = new FastTree().Nodes.Add(new LeafFastTreeNodeData("leaf"));
+            root.Expand();
+            Assert.Equal(0, root.Nodes.Count);
+        }
+    }
+}
