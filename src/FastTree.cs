@@ -17,5 +17,21 @@ namespace Calralio.FastTrees
             }
             base.OnBeforeExpand(e);
         }
+
+        /// <summary>
+        /// Hands an edited label to the node's data, then shows the data's text, which a refused
+        /// rename leaves as it was.
+        /// </summary>
+        protected override void OnAfterLabelEdit(NodeLabelEditEventArgs e)
+        {
+            base.OnAfterLabelEdit(e);
+            FastTreeNode node = e.Node as FastTreeNode;
+            if (node != null && e.Label != null && !e.CancelEdit)
+            {
+                node.Data.Text = e.Label;
+                e.CancelEdit = true;
+                node.Text = node.Data.Text;
+            }
+        }
     }
 }

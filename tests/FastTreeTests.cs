@@ -48,6 +48,33 @@ namespace Calralio.FastTrees
             Directory.Delete(path, true);
         }
 
+        private static void EditLabel(FastTree tree, TreeNode node, string label)
+        {
+            node.BeginEdit();
+            tree.Controls[0].Text = label;
+            node.EndEdit(false);
+        }
+
+        [Fact]
+        public void RenamingAFolderMovesItOnDisk()
+        {
+            string path = TempFolder();
+            Directory.CreateDirectory(Path.Combine(path, "old"));
+            Directory.CreateDirectory(Path.Combine(path, "taken"));
+            FastTree tree = new FastTree();
+            DirectoryFastTreeNodeData data = new DirectoryFastTreeNodeData(Path.Combine(path, "old"));
+            FastTreeNode node = tree.Nodes.Add(data);
+            Assert.Throws<IOException>(delegate { EditLabel(tree, node, "taken"); });
+            Assert.Equal(Path.Combine(path, "old"), data.Path);
+            Assert.True(Directory.Exists(Path.Combine(path, "old")));
+            EditLabel(tree, node, "new");
+            Assert.Equal("new", node.Text);
+            Assert.Equal(path + "\\new", data.Path);
+            Assert.True(Directory.Exists(Path.Combine(path, "new")));
+            Assert.False(Directory.Exists(Path.Combine(path, "old")));
+            Directory.Delete(path, true);
+        }
+
         [Fact]
         public void FolderRulesAndErrors()
         {
