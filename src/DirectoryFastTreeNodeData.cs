@@ -46,6 +46,7 @@ namespace Calralio.FastTrees
                 watcher.IncludeSubdirectories = true;
                 watcher.Created += new FileSystemEventHandler(watcher_Created);
                 watcher.Deleted += new FileSystemEventHandler(watcher_Deleted);
+                watcher.EnableRaisingEvents = true;
             }
         }
         public string Path { get { return path; } }

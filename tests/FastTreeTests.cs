@@ -75,6 +75,30 @@ namespace Calralio.FastTrees
             Directory.Delete(path, true);
         }
 
+        private static void WaitForCount(TreeNode node, int count)
+        {
+            for (int i = 0; i < 50 && node.Nodes.Count != count; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            Assert.Equal(count, node.Nodes.Count);
+        }
+
+        [Fact]
+        public void WatcherShowsCreatedAndDeletedFolders()
+        {
+            string path = TempFolder();
+            DirectoryFastTreeNodeData data = new DirectoryFastTreeNodeData(path, true);
+            data.ParentNode = new FastTree().Nodes.Add(data);
+            File.WriteAllText(Path.Combine(path, "f.txt"), "");
+            Directory.CreateDirectory(Path.Combine(path, "made"));
+            WaitForCount(data.ParentNode, 1);
+            Assert.Equal("made", data.ParentNode.Nodes[0].Text);
+            Directory.Delete(Path.Combine(path, "made"));
+            WaitForCount(data.ParentNode, 0);
+            Directory.Delete(path, true);
+        }
+
         [Fact]
         public void FolderRulesAndErrors()
         {
