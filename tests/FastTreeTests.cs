@@ -102,7 +102,7 @@ namespace Calralio.FastTrees
         [Fact]
         public void FolderRulesAndErrors()
         {
-            Assert.Throws<DirectoryNotFoundException>(delegate { new DirectoryFastTreeNodeData(Path.Combine(TempFolder(), "missing")); });
+            Assert.Throws<DirectoryNotFoundException>(delegate { new DirectoryFastTreeNodeData(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))); });
             Assert.Equal("/", new FastTree().Nodes.Add(new DirectoryFastTreeNodeData("/")).Text);
         }
 
