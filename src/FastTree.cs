@@ -12,6 +12,8 @@ namespace Calralio.FastTrees
             FastTreeNode node = e.Node as FastTreeNode;
             if (node != null && !node.Data.WasLoaded)
             {
+                // Drops the placeholder, and any folder the watcher added before this first load,
+                // since LoadChildNodes lists it again.
                 node.Nodes.Clear();
                 node.Data.LoadChildNodes(node);
             }
