@@ -70,11 +70,12 @@ namespace Calralio.FastTrees
         {
             if (parentNode != null)
             {
-                // Created also fires for files; only folders become nodes.
-                if (Directory.Exists(e.FullPath))
+                // Created also fires for files and for deeper folders; only direct subfolders
+                // become nodes.
+                if (Directory.Exists(e.FullPath) && System.IO.Path.GetFileName(e.Name) == e.Name)
                 {
-                    // Child nodes get no watcher of their own, since this watcher already covers
-                    // the whole subtree.
+                    // Child nodes get no watcher of their own, so a folder created below one shows
+                    // only if that node is first expanded after it.
                     DirectoryFastTreeNodeData fdata = new DirectoryFastTreeNodeData(e.FullPath, false);
                     FastTreeNode newNode = parentNode.Nodes.Add(fdata);
                     // The new data is linked to its own tree node so that it has a parent to work
@@ -90,7 +91,16 @@ namespace Calralio.FastTrees
         public virtual void LoadChildNodes(FastTreeNode node)
         {
             // Lists direct subfolders only; deeper levels load when their own node is expanded.
-            string[] directories = Directory.GetDirectories(path);
+            string[] directories;
+            try
+            {
+                directories = Directory.GetDirectories(path);
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                // A folder the user may not list loads no children.
+                directories = new string[0];
+            }
             foreach (string directory in directories)
             {
                node.Nodes.Add(new DirectoryFastTreeNodeData(directory, false));
@@ -107,13 +117,22 @@ namespace Calralio.FastTrees
                 case HasSubDirsState.DoesNotHas:
                     return false;
                 default:
-                    if (Directory.GetDirectories(path).Length > 0)
+                    try
                     {
-                        HasSubDirs = HasSubDirsState.Has;
-                        return true;
+                        if (Directory.GetDirectories(path).Length > 0)
+                        {
+                            HasSubDirs = HasSubDirsState.Has;
+                            return true;
+                        }
+                        else
+                        {
+                            HasSubDirs = HasSubDirsState.DoesNotHas;
+                            return false;
+                        }
                     }
-                    else
+                    catch (System.UnauthorizedAccessException)
                     {
+                        // A folder the user may not list shows no children.
                         HasSubDirs = HasSubDirsState.DoesNotHas;
                         return false;
                     }

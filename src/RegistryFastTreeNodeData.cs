@@ -54,9 +54,9 @@ namespace Calralio.FastTrees
             {
                 try
                 {
-                    // Subkeys are opened writable, so a key that can only be read also falls into
-                    // the access-denied branch.
-                    RegistryKey subKeyRegistry = key.OpenSubKey(subKeys[i], true);
+                    // Subkeys are opened read-only, so a key that can be read but not written can
+                    // still be browsed.
+                    RegistryKey subKeyRegistry = key.OpenSubKey(subKeys[i]);
                     node.Nodes.Add(new RegistryFastTreeNodeData(subKeyRegistry));
                 }
                 catch (SecurityException)

@@ -104,6 +104,12 @@ namespace Calralio.FastTrees
         {
             Assert.Throws<DirectoryNotFoundException>(delegate { new DirectoryFastTreeNodeData(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))); });
             Assert.Equal("/", new FastTree().Nodes.Add(new DirectoryFastTreeNodeData("/")).Text);
+            // Here even root may not list /proc/1/map_files: it shows no expander and loads no children.
+            FastTreeNode locked = new FastTree().Nodes.Add(new DirectoryFastTreeNodeData("/proc/1/map_files"));
+            Assert.Equal(0, locked.Nodes.Count);
+            locked.Data.LoadChildNodes(locked);
+            Assert.True(locked.Data.WasLoaded);
+            Assert.Equal(0, locked.Nodes.Count);
         }
 
         [Fact]
