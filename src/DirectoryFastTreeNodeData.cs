@@ -84,6 +84,20 @@ namespace Calralio.FastTrees
                 }
             }
         }
+        /// <summary>
+        /// The direct subfolders; a folder the user may not list has none.
+        /// </summary>
+        private string[] GetSubDirectories()
+        {
+            try
+            {
+                return Directory.GetDirectories(path);
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return new string[0];
+            }
+        }
         public override string ToString() { return path; }
         public bool WasLoaded { get { return this.wasLoaded; } }
         #region IFastTreeNodeData Members
@@ -91,16 +105,7 @@ namespace Calralio.FastTrees
         public virtual void LoadChildNodes(FastTreeNode node)
         {
             // Lists direct subfolders only; deeper levels load when their own node is expanded.
-            string[] directories;
-            try
-            {
-                directories = Directory.GetDirectories(path);
-            }
-            catch (System.UnauthorizedAccessException)
-            {
-                // A folder the user may not list loads no children.
-                directories = new string[0];
-            }
+            string[] directories = GetSubDirectories();
             foreach (string directory in directories)
             {
                node.Nodes.Add(new DirectoryFastTreeNodeData(directory, false));
@@ -117,22 +122,13 @@ namespace Calralio.FastTrees
                 case HasSubDirsState.DoesNotHas:
                     return false;
                 default:
-                    try
+                    if (GetSubDirectories().Length > 0)
                     {
-                        if (Directory.GetDirectories(path).Length > 0)
-                        {
-                            HasSubDirs = HasSubDirsState.Has;
-                            return true;
-                        }
-                        else
-                        {
-                            HasSubDirs = HasSubDirsState.DoesNotHas;
-                            return false;
-                        }
+                        HasSubDirs = HasSubDirsState.Has;
+                        return true;
                     }
-                    catch (System.UnauthorizedAccessException)
+                    else
                     {
-                        // A folder the user may not list shows no children.
                         HasSubDirs = HasSubDirsState.DoesNotHas;
                         return false;
                     }
