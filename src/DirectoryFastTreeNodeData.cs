@@ -40,10 +40,8 @@ namespace Calralio.FastTrees
             path = _path;
             if (initWatcher)
             {
-                // The watcher sees the whole subtree, so events for deep descendants arrive here
-                // as well as for direct children.
+                // Only direct children are watched, as only they are nodes of this one.
                 watcher = new FileSystemWatcher(path);
-                watcher.IncludeSubdirectories = true;
                 watcher.Created += new FileSystemEventHandler(watcher_Created);
                 watcher.Deleted += new FileSystemEventHandler(watcher_Deleted);
                 watcher.EnableRaisingEvents = true;
@@ -70,9 +68,8 @@ namespace Calralio.FastTrees
         {
             if (parentNode != null)
             {
-                // Created also fires for files and for deeper folders; only direct subfolders
-                // become nodes.
-                if (Directory.Exists(e.FullPath) && System.IO.Path.GetFileName(e.Name) == e.Name)
+                // Created also fires for files; only folders become nodes.
+                if (Directory.Exists(e.FullPath))
                 {
                     // Child nodes get no watcher of their own, so a folder created below one shows
                     // only if that node is first expanded after it.
